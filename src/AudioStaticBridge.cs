@@ -12,7 +12,7 @@ public class AudioStaticBridge : MonoBehaviour {
     {
         if (AudioManager.instance == null)
         {
-            Instantiate(audiomanager);
+            audiomanager = Instantiate(audiomanager);
         }
         else
         {

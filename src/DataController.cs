@@ -9,16 +9,19 @@ public class DataController : MonoBehaviour {
     public static DataController instance;
 
     private DificultScore dificultScore;
-    private PlayerProgress playerProgress;
+    private PlayerProgress playerProgress = new PlayerProgress();
 
     string dataDirName = "JSON";
     string highScoreFileName = "highscore";
 
     void Awake()
     {
+        // Loaded here, in the instance that stays, so scenes that create this in their Awake can
+        // read the board in their Start.
         if (instance == null)
         {
             instance = this;
+            LoadGameData();
         }
         else {
             Destroy(gameObject);
@@ -28,7 +31,6 @@ public class DataController : MonoBehaviour {
     void Start()
     {
         DontDestroyOnLoad(gameObject);
-        LoadGameData();
     }
 
 

@@ -47,8 +47,8 @@ public class OtherSceneTests : SceneTest
 
     static void Near(Vector3 expected, Vector3 actual)
     {
-        Assert.True((expected - actual).x * (expected - actual).x + (expected - actual).y * (expected - actual).y
-            + (expected - actual).z * (expected - actual).z < 1e-4f, $"expected {expected}, got {actual}");
+        Vector3 d = expected - actual;
+        Assert.True(d.x * d.x + d.y * d.y + d.z * d.z < 1e-4f, $"expected {expected}, got {actual}");
     }
 
     [Fact]

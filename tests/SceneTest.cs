@@ -41,7 +41,16 @@ public abstract class SceneTest : IDisposable
 
     protected static void Start(string scene) => Engine.LoadScene(scene);
 
-    protected bool Run(params string[] commands) => commands.Aggregate(true, (running, command) => shell.Execute(command));
+    /// <summary>Runs the commands; false when the last one ended the program.</summary>
+    protected bool Run(params string[] commands)
+    {
+        bool running = true;
+        foreach (string command in commands)
+        {
+            running = shell.Execute(command);
+        }
+        return running;
+    }
 
     protected static T Get<T>(string name) where T : Component => Engine.Find(name).GetComponent<T>();
 

@@ -40,7 +40,7 @@ public class JogoController : MonoBehaviour
         // Later calls go through GameManager.instance, the survivor of scene loads.
         if (GameManager.instance == null)
         {
-            Instantiate(gameManager);
+            gameManager = Instantiate(gameManager);
         }
         else {
             gameManager = GameManager.instance;
@@ -48,7 +48,7 @@ public class JogoController : MonoBehaviour
 
         if (AudioManager.instance == null)
         {
-            Instantiate(audioManager);
+            audioManager = Instantiate(audioManager);
         }
         else {
             audioManager = AudioManager.instance;

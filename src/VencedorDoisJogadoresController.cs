@@ -12,7 +12,7 @@ public class VencedorDoisJogadoresController : MonoBehaviour
     {
         if (GameManager.instance == null)
         {
-            Instantiate(gameManager);
+            gameManager = Instantiate(gameManager);
         }
         else
         {

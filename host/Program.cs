@@ -17,7 +17,7 @@ public static class Program
         string scene = args.Length > 0 ? args[0] : "AberturaMemoria";
         if (!Engine.HasScene(scene))
         {
-            Console.WriteLine($"Unknown scene: {scene}. Scenes: {string.Join(", ", Scenes.Names)}");
+            Console.WriteLine($"Unknown scene: {scene}. Scenes: {string.Join(", ", Engine.SceneNames)}");
             return 1;
         }
         Shell shell = new Shell();

@@ -7,12 +7,6 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public static readonly string[] Names =
-    {
-        "AberturaMemoria", "Dificuldade", "Jogo", "VencedorTempo", "InsertName", "Placar", "Vencedor2Jogadores",
-        "Forca", "Basics", "Sequences"
-    };
-
     public static void Register()
     {
         Engine.AddScene("AberturaMemoria", AberturaMemoria);

@@ -30,6 +30,8 @@ namespace UnityEngine
 
         public static bool HasScene(string name) => scenes.ContainsKey(name);
 
+        public static IEnumerable<string> SceneNames => scenes.Keys;
+
         /// <summary>Roots of the live objects, in creation order.</summary>
         public static IEnumerable<GameObject> Roots => Objects.Where(go => go.transform.parent == null).ToList();
 

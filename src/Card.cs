@@ -258,11 +258,6 @@ public class Card : MonoBehaviour {
     {
         PermanentFlip();
 
-        if (isClear)
-        {
-            var passedColor = Color.clear;
-        }
-
         GetComponent<Image>().raycastTarget = false;
 
         GetComponent<Button>().interactable = !isClear;

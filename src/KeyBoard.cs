@@ -64,7 +64,7 @@ public class KeyBoard : MonoBehaviour {
 
                 // The icon goes under the key's third child, so the prefab needs at least three
                 // children.
-                Image img = Instantiate<GameObject>(backspaceChars, Keys[i].transform.GetChild(2)).GetComponent<Image>();
+                Instantiate<GameObject>(backspaceChars, Keys[i].transform.GetChild(2));
             }
             else
             {

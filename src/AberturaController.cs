@@ -55,12 +55,12 @@ public class AberturaController : MonoBehaviour
 
             if (button.name == "btJogarPorTempo")
             {
-                tipo = 0;
+                tipo = (int)_tipoDeJogoEnum.porTempo;
                 button.onClick.AddListener(() => SetTipoDeJogo(tipo));
             }
             else if (button.name == "btDoisJogadores")
             {
-                tipo = 1;
+                tipo = (int)_tipoDeJogoEnum.doisJogadores;
                 button.onClick.AddListener(() => SetTipoDeJogo(tipo));
             }
         }

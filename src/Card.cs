@@ -117,7 +117,7 @@ public class Card : MonoBehaviour {
 
         // Two-player mode is tipo 1. currentPlayer is 1 or 2 and is also the colour index given to
         // SetUpColor.
-        isTwoPlayers = _panelCartasController.jogoController.gameManager._TipoDeJogo == 1;
+        isTwoPlayers = _panelCartasController.jogoController.gameManager._TipoDeJogo == (int)_tipoDeJogoEnum.doisJogadores;
         currentPlayer = _panelCartasController.jogoController._IsPlayerOneTurn ? 1 : 2;
 
     }

@@ -64,15 +64,15 @@ public class DificuldadeController : MonoBehaviour
 
             if (button.name == "btFacil")
             {
-                dificuldadeValue = 0;
+                dificuldadeValue = (int)_dificuldadeEnum.facil;
             }
             else if (button.name == "btMedio")
             {
-                dificuldadeValue = 1;
+                dificuldadeValue = (int)_dificuldadeEnum.medio;
             }
             else if (button.name == "btDificil")
             {
-                dificuldadeValue = 2;
+                dificuldadeValue = (int)_dificuldadeEnum.dificil;
             }
             else
             {

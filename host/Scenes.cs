@@ -31,7 +31,7 @@ public static class Scenes
         AberturaController abertura = New("AberturaController").AddComponent<AberturaController>();
         abertura.gameManager = GameManagerTemplate();
         abertura.canvasGroup = menuGroup;
-        AudioStaticBridge bridge = Bridge();
+        AudioStaticBridge bridge = Bridge(AudioManagerTemplate());
         Listen(NewButton("btJogarPorTempo", menu, "Jogar por tempo"), bridge, "_SoundClick");
         Listen(NewButton("btDoisJogadores", menu, "Dois jogadores"), bridge, "_SoundClick");
         Button som = NewButton("btSom", menu, null);
@@ -79,7 +79,7 @@ public static class Scenes
         _Timer timer = New("Timer", canvas).AddComponent<_Timer>();
         timer._timerTxt = timer.gameObject.AddComponent<Text>();
         jogo._timer = timer;
-        AudioStaticBridge bridge = Bridge();
+        AudioStaticBridge bridge = Bridge(jogo.audioManager);
 
         GameObject significado = New("Significado", canvas);
         SignificadoController significadoController = significado.AddComponent<SignificadoController>();
@@ -333,10 +333,10 @@ public static class Scenes
         return Template(audio);
     }
 
-    static AudioStaticBridge Bridge()
+    static AudioStaticBridge Bridge(AudioManager audioManagerPrefab)
     {
         AudioStaticBridge bridge = New("AudioStaticBridge").AddComponent<AudioStaticBridge>();
-        bridge.audiomanager = AudioManagerTemplate();
+        bridge.audiomanager = audioManagerPrefab;
         return bridge;
     }
 }
